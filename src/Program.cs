@@ -1,0 +1,13 @@
+namespace CribbageApp
+{
+  /// <summary>
+  /// Constructing the controller starts the whole game loop, so Main needs nothing more.
+  /// </summary>
+  class Program
+  {
+    static void Main(string[] args)
+    {
+      CribbageController ctrl= new CribbageController();
+    }
+  }
+}
