@@ -148,7 +148,7 @@ namespace CribbageApp
             if (!isNext(sortedHand, 3, 4))
               return 6;
           }
-          if (!isNext(sortedHand, 2, 3) && !isNext(sortedHand, 3, 4))
+          if (!isNext(sortedHand, 2, 3) && !isEqual(sortedHand, 2, 3))
             return 3;
         }
       }
@@ -163,7 +163,7 @@ namespace CribbageApp
         if (isNext(sortedHand, 2, 3) && !isNext(sortedHand, 3, 4))
           return 3;
       }
-      if (!isNext(sortedHand, 1, 2) && isNext(sortedHand, 2, 3) && isNext(sortedHand, 3, 4))
+      if (!isNext(sortedHand, 1, 2) && !isEqual(sortedHand, 1, 2) && isNext(sortedHand, 2, 3) && isNext(sortedHand, 3, 4))
         return 3;
       return 0;
     }
