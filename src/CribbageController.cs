@@ -43,9 +43,9 @@ namespace CribbageApp
         discardCrib(p2Hand, 2);
         // true awards the points for a turned-up jack. The later call passes false so that
         // redisplaying the card does not score it again.
-        displayTop(true);
+        bool nibsWin = displayTop(true);
         scorer.displayScores();
-        if (playPeg()) break;
+        if (nibsWin || playPeg()) break;
         displayTop(false);
         displayHand(p1Hand, 1);
         displayHand(p2Hand, 2);
@@ -157,23 +157,25 @@ namespace CribbageApp
       hand[choice2] = new Card(14, Suit.Hearts);
       deck.sortHand(hand);
     }
-    private void displayTop(bool scoreJack)
+    private bool displayTop(bool scoreJack)
     {
+      bool isWin = false;
       Console.WriteLine("\nTop Card: " + top);
       if (scoreJack && top.getValue() == 11)
       {
         if (p1Crib)
         {
           Console.WriteLine("P1 gets 2 points for nibs");
-          scorer.addP1Score(2);
+          isWin = scorer.addP1Score(2);
         }
         else
         {
           Console.WriteLine("P2 gets 2 points for nibs");
-          scorer.addP2Score(2);
+          isWin = scorer.addP2Score(2);
         }
       }
       Console.WriteLine();
+      return isWin;
     }
     /// <summary>
     /// The play works on copies of the hands, so the full four-card hands are still there for
@@ -267,8 +269,8 @@ namespace CribbageApp
         // This runs when neither player can play. It gives 2 points for exactly 31, 1 for the last
         // card of the phase, or otherwise 1 for go.
         isWin = countAfterNoPlay(count, playerTurn, p1Cards + p2Cards); // Adds score to player who couldn't play
-        if (isWin) break;
         scorer.displayScores();
+        if (isWin) break;
         // The next series starts with the other player if they still hold cards.
         if (playerTurn && p2Cards > 0) // Player 2 plays next
         {

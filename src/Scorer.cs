@@ -53,15 +53,11 @@ namespace CribbageApp
       }
       return false;
     }
-    /// <summary>
-    /// A score of 60 or less prints both the double-skunk and the skunk lines, because the second
-    /// test is not an else branch.
-    /// </summary>
     private void isSkunkWin()
     {
       if (p1Score >= 121 && p2Score <= 60) Console.WriteLine(" Double Skunks P2!");
       else if (p2Score >= 121 && p1Score <= 60) Console.WriteLine(" Double Skunks P1!");
-      if(p1Score >= 121 && p2Score <= 90) Console.WriteLine(" Skunks P2!");
+      else if(p1Score >= 121 && p2Score <= 90) Console.WriteLine(" Skunks P2!");
       else if (p2Score >= 121 && p1Score <= 90) Console.WriteLine(" Skunks P1!");
       else Console.WriteLine();
     }
