@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace CribbageApp.Tests
@@ -46,10 +47,22 @@ namespace CribbageApp.Tests
       return new HandCribCounter(hand, top, crib).calcTotalScore();
     }
 
-    static Card h(int value) { return new Card(value, Suit.Hearts); }
-    static Card d(int value) { return new Card(value, Suit.Diamonds); }
-    static Card s(int value) { return new Card(value, Suit.Spades); }
-    static Card c(int value) { return new Card(value, Suit.Clubs); }
+    static Card h(int value)
+    {
+      return new Card(value, Suit.Hearts);
+    }
+    static Card d(int value)
+    {
+      return new Card(value, Suit.Diamonds);
+    }
+    static Card s(int value)
+    {
+      return new Card(value, Suit.Spades);
+    }
+    static Card c(int value)
+    {
+      return new Card(value, Suit.Clubs);
+    }
 
     [Fact]
     public void showCountsHandsAndCrib()
@@ -73,7 +86,10 @@ namespace CribbageApp.Tests
       for (int i = 0; i < 52; i++) seen.Add(deck.drawCard().ToString());
       Assert.Equal(52, seen.Count);
       deck.resetDeck();
-      Card[] hand = deck.drawHand();
+      // Without the reset, drawing would look for an undrawn card for ever.
+      Task<Card[]> redeal = Task.Run(() => deck.drawHand());
+      Assert.True(redeal.Wait(10000));
+      Card[] hand = redeal.Result;
       Assert.Equal(6, hand.Length);
       for (int i = 0; i < 5; i++) Assert.True(hand[i].getValue() <= hand[i + 1].getValue());
     }
