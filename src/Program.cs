@@ -7,7 +7,7 @@ namespace CribbageApp
   {
     static void Main(string[] args)
     {
-      CribbageController ctrl= new CribbageController();
+      new CribbageController();
     }
   }
 }
