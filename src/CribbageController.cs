@@ -152,7 +152,7 @@ namespace CribbageApp
         crib[5] = new Card(14, Suit.Hearts);
         deck.sortHand(crib);
       }
-      // Replace cards with zeroCard
+      // Replace cards with placeholders
       hand[choice1] = new Card(14, Suit.Hearts);
       hand[choice2] = new Card(14, Suit.Hearts);
       deck.sortHand(hand);
@@ -183,29 +183,29 @@ namespace CribbageApp
     /// </summary>
     private bool playPeg()
     {
-      Card[] p1P = new Card[6];
-      for (int i = 0; i < 6; i++) p1P[i] = p1Hand[i];
-      Card[] p2P = new Card[6];
-      for (int i = 0; i < 6; i++) p2P[i] = p2Hand[i];
+      Card[] p1Peg = new Card[6];
+      for (int i = 0; i < 6; i++) p1Peg[i] = p1Hand[i];
+      Card[] p2Peg = new Card[6];
+      for (int i = 0; i < 6; i++) p2Peg[i] = p2Hand[i];
       // Each player plays exactly four cards, one per turn, during the play phase.
       int p1Cards = 4; // Number of cards left in hand
       int p2Cards = 4; // Same as above
       bool playerTurn; // True if player 1's turn
       int playerId;
       int count = 0;
-      // copy is the pile index for the next card. It returns to 0 whenever a series of play ends.
-      int copy = 0;
+      // The index for the next card returns to 0 whenever a series of play ends.
+      int pileIndex = 0;
       Card[] playerHand;
       // The player who does not own the crib leads.
       if (p1Crib)
       {
-        playerHand = p2P;
+        playerHand = p2Peg;
         playerTurn = false;
         playerId = 2;
       }
       else
       {
-        playerHand = p1P;
+        playerHand = p1Peg;
         playerTurn = true;
         playerId = 1;
       }
@@ -214,18 +214,18 @@ namespace CribbageApp
       bool isWin = false;
       while (p1Cards + p2Cards > 0)
       {
-        while(someoneCanPlay(count, p1P, p2P)) // Check if someone can play
+        while(someoneCanPlay(count, p1Peg, p2Peg)) // Check if someone can play
         {
           Console.WriteLine("Count: " + count);
           displayHand(playerHand, playerId);
           int choice = getPegChoice(playerHand, count);
           count += playerHand[choice].getFifteenValue();
-          pile[copy] = playerHand[choice];
-          // copy still points at the card just placed, which is the index PegScorer expects as
-          // recent.
-          PegScorer pegS = new PegScorer(pile, count, copy);
+          pile[pileIndex] = playerHand[choice];
+          // pileIndex still points at the card just placed, which is the index PegScorer expects
+          // as recent.
+          PegScorer pegS = new PegScorer(pile, count, pileIndex);
           int pointScored = pegS.getScore();
-          copy++;
+          pileIndex++;
           playerHand[choice] = new Card(14, Suit.Hearts);
           deck.sortHand(playerHand);
           if (playerTurn)
@@ -250,15 +250,15 @@ namespace CribbageApp
           }
           // The turn passes to the other player only if that player can play. Otherwise the same
           // player keeps playing.
-          if (playerTurn && canPlay(count, p2P))
+          if (playerTurn && canPlay(count, p2Peg))
           {
-            playerHand = p2P;
+            playerHand = p2Peg;
             playerTurn = false;
             playerId = 2;
           }
-          else if (canPlay(count, p1P))
+          else if (canPlay(count, p1Peg))
           {
-            playerHand = p1P;
+            playerHand = p1Peg;
             playerTurn = true;
             playerId = 1;
           }
@@ -274,19 +274,19 @@ namespace CribbageApp
         // The next series starts with the other player if they still hold cards.
         if (playerTurn && p2Cards > 0) // Player 2 plays next
         {
-          playerHand = p2P;
+          playerHand = p2Peg;
           playerTurn = false;
           playerId = 2;
         }
         else if (p1Cards > 0) // Player 1 plays next
         {
-          playerHand = p1P;
+          playerHand = p1Peg;
           playerTurn = true;
           playerId = 1;
         }
         resetPile(pile);
         count = 0;
-        copy = 0;
+        pileIndex = 0;
       }
         return isWin;
     }
@@ -347,10 +347,10 @@ namespace CribbageApp
     {
       for (int i = 0; i < pile.Length; i++) pile[i] = new Card(14, Suit.Hearts);
     }
-    private bool countAfterNoPlay(int count, bool p1Hand, int cardsLeft)
+    private bool countAfterNoPlay(int count, bool playerTurn, int cardsLeft)
     {
       bool isWin = false;
-      if (count == 31 && p1Hand)
+      if (count == 31 && playerTurn)
       {
         isWin = scorer.addP1Score(2);
         Console.WriteLine("P1 Scored 2 for 31");
@@ -360,7 +360,7 @@ namespace CribbageApp
         isWin = scorer.addP2Score(2);
         Console.WriteLine("P2 Scored 2 for 31");
       }
-      else if (cardsLeft == 0 && p1Hand)
+      else if (cardsLeft == 0 && playerTurn)
       {
         isWin = scorer.addP1Score(1);
         Console.WriteLine("P1 Scored 1 for last card");
@@ -370,7 +370,7 @@ namespace CribbageApp
         isWin = scorer.addP2Score(1);
         Console.WriteLine("P2 Scored 1 for last card");
       }
-      else if (p1Hand)
+      else if (playerTurn)
       {
         isWin = scorer.addP1Score(1);
         Console.WriteLine("P1 Scored 1 for Go");
@@ -410,22 +410,22 @@ namespace CribbageApp
     }
     private bool countP1Hand()
     {
-      HandCribCounter count = new HandCribCounter(p1Hand, top, false);
-      int total = count.calcTotalScore();
+      HandCribCounter counter = new HandCribCounter(p1Hand, top, false);
+      int total = counter.calcTotalScore();
       Console.WriteLine("P1 has " + total + " points in hand");
       return scorer.addP1Score(total);
     }
     private bool countP2Hand()
     {
-      HandCribCounter count = new HandCribCounter(p2Hand, top, false);
-      int total = count.calcTotalScore();
+      HandCribCounter counter = new HandCribCounter(p2Hand, top, false);
+      int total = counter.calcTotalScore();
       Console.WriteLine("P2 has " + total + " points in hand");
       return scorer.addP2Score(total);
     }
     private int countCrib()
     {
-      HandCribCounter count = new HandCribCounter(crib, top, true);
-      return count.calcTotalScore();
+      HandCribCounter counter = new HandCribCounter(crib, top, true);
+      return counter.calcTotalScore();
     }
     private void switchCrib()
     {
