@@ -64,26 +64,26 @@ namespace CribbageApp
     /// </summary>
     private Card findCard(int v, int s)
     {
-      Suit k;
+      Suit suit;
       if (s == 1)
       {
-        k = Suit.Hearts;
+        suit = Suit.Hearts;
       }
       else if (s == 2)
       {
-        k = Suit.Diamonds;
+        suit = Suit.Diamonds;
       }
       else if (s == 3)
       {
-        k = Suit.Spades;
+        suit = Suit.Spades;
       }
       else
       {
-        k = Suit.Clubs;
+        suit = Suit.Clubs;
       }
       foreach (Card cur in cards.Keys)
       {
-        if (cur.getValue() == v && cur.getSuit() == k)
+        if (cur.getValue() == v && cur.getSuit() == suit)
         {
           return cur;
         }

@@ -240,16 +240,16 @@ namespace CribbageApp
     private int countFlush()
     {
       bool flush = true;
-      Suit isSuit = hand[0].getSuit();
+      Suit suit = hand[0].getSuit();
       for (int i = 0; i < 4; i++)
       {
-        if (hand[i].getSuit() != isSuit)
+        if (hand[i].getSuit() != suit)
         {
           flush = false;
           break;
         }
       }
-      if (flush && isSuit == top.getSuit()) return 5;
+      if (flush && suit == top.getSuit()) return 5;
       else if (flush && !crib) return 4;
       return 0;
     }
